@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="Admin_Template.MvcApplication" Language="C#" %>
