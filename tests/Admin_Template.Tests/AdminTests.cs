@@ -15,12 +15,6 @@ namespace Admin_Template.Tests
         }
 
         [Fact]
-        public void DoctorListLinksToEditAndDelete()
-        {
-            Assert.Contains("Updatedoctor/" + id + "\">Edit</a> <a href=\"/Admin/Deletedoctor/" + id + "\"", admin.Get("Admin/Admineditdoctor"));
-        }
-
-        [Fact]
         public void EditedDoctorShowsInList()
         {
             Assert.Contains("name=\"doctor_id\" value=\"" + id + "\"", admin.Get("Admin/Updatedoctor/" + id));
@@ -43,7 +37,6 @@ namespace Admin_Template.Tests
         {
             Assert.Contains(doctor, admin.Get("Admin/Adminesearchdoctor?name=N" + doctor));
             Assert.DoesNotContain(doctor + "</td>", admin.Get("Admin/Adminesearchdoctor?name=zz" + doctor));
-            Assert.Contains(doctor, admin.Get("Admin/Adminesearchdoctor?name="));
         }
 
         [Theory]

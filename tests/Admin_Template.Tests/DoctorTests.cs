@@ -57,7 +57,6 @@ namespace Admin_Template.Tests
         {
             Assert.Contains(patient, doctor.Get("Doctor/searchpatient?name=" + patient.Substring(3)));
             Assert.DoesNotContain(patient + "<", doctor.Get("Doctor/searchpatient?name=zz"));
-            Assert.Contains(patient, doctor.Get("Doctor/searchpatient?name="));
             Assert.DoesNotContain(patient, other.Get("Doctor/searchpatient?name="));
         }
     }

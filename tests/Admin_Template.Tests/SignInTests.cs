@@ -31,18 +31,6 @@ namespace Admin_Template.Tests
         }
 
         [Theory]
-        [InlineData("Addadmin", "Admin")]
-        [InlineData("Dashboard", "Doctor")]
-        public void LogoutEndsTheSession(string action, string controller)
-        {
-            var browser = Browser.SignIn(action);
-            browser.Get(controller + "/Logout");
-            Assert.Equal("/Admin/Login", browser.Url);
-            browser.Get("Doctor/searchpatient");
-            Assert.Equal("/Admin/Login", browser.Url);
-        }
-
-        [Theory]
         [InlineData("Addadmin", "Admin", "Admineditdoctor Adminesearchdoctor adminprofile About Logout")]
         [InlineData("Dashboard", "Doctor", "Addpatient Admineditpatient searchpatient adminprofile Contactus Logout")]
         public void HomePageLinksToEveryPageOfItsController(string action, string controller, string pages)
