@@ -43,6 +43,7 @@ for i in {1..120}; do
     sleep 1
 done
 if [ "$1" = test ]; then
+    PGPASSWORD=hospital psql -q -h 127.0.0.1 -U hospital -c "insert into Login (Uname, Password, type) values ('tester', 'pw', 1)" hospital
     dotnet test tests/Admin_Template.Tests && status=0 || status=$?
     stop
     exit $status

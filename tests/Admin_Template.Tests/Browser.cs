@@ -18,11 +18,12 @@ namespace Admin_Template.Tests
 
         public static string NewName() => "u" + Guid.NewGuid().ToString("N").Substring(0, 10);
 
-        // Adds an account with the admin's form ("Addadmin" or "Dashboard"), then signs in as it.
+        // Signs in as the admin `tester` that start.sh adds, adds an account with the admin's form ("Addadmin" or "Dashboard"), then signs in as it.
         public static Browser SignIn(string action, string uname = null)
         {
             var browser = new Browser();
             uname = uname ?? NewName();
+            browser.Post("Admin/Login", "uname", "tester", "pass", "pw");
             browser.Post("Admin/" + action, "name", "N" + uname, "uname", uname, "pass", "pw", "age", "40");
             browser.Post("Admin/Login", "uname", uname, "pass", "pw");
             return browser;

@@ -11,7 +11,8 @@ namespace Admin_Template.Tests
         {
             var browser = new Browser();
             string uname = Browser.NewName();
-            Assert.Contains(message, browser.Post("Admin/" + action, "uname", uname, "pass", "pw"));
+            Assert.Contains("Log in", browser.Post("Admin/" + action, "uname", uname, "pass", "pw"));
+            Assert.Contains(message, Browser.SignIn("Addadmin").Post("Admin/" + action, "uname", uname, "pass", "pw"));
             browser.Post("Admin/Login", "uname", uname, "pass", "pw");
             Assert.Equal(home, browser.Url);
         }
@@ -21,7 +22,7 @@ namespace Admin_Template.Tests
         {
             var browser = new Browser();
             string uname = Browser.NewName();
-            browser.Post("Admin/Dashboard", "uname", uname, "pass", "");
+            Browser.SignIn("Addadmin").Post("Admin/Dashboard", "uname", uname, "pass", "");
             foreach (string pass in new[] { "bad", "" })
             {
                 Assert.Contains("Wrong user name or password", browser.Post("Admin/Login", "uname", uname, "pass", pass));

@@ -9,6 +9,14 @@ namespace Admin_Template.Controllers
     {
         // GET: Admin
         DataClasses1DataContext cx = new DataClasses1DataContext();
+        protected override void OnActionExecuting(ActionExecutingContext filterContext)
+        {
+            int id = Session["user_id"] as int? ?? -1;
+            if (filterContext.ActionDescriptor.ActionName != "Login" && cx.Logins.Any(x => x.type == 1) && !cx.Logins.Any(x => x.Id == id && x.type == 1))
+            {
+                filterContext.Result = Redirect("~/Admin/Login");
+            }
+        }
         public ActionResult Index()
         {
             return View();
