@@ -24,7 +24,7 @@ namespace Admin_Template.Tests
             var browser = new Browser();
             uname = uname ?? NewName();
             browser.Post("Admin/Login", "uname", "tester", "pass", "pw");
-            browser.Post("Admin/" + action, "name", "N" + uname, "uname", uname, "pass", "pw", "age", "40");
+            browser.Post("Admin/" + action, "name", "N" + uname, "uname", uname, "pass", "pw", "age", "");
             browser.Post("Admin/Login", "uname", uname, "pass", "pw");
             return browser;
         }

@@ -20,6 +20,7 @@ namespace Admin_Template.Tests
         public void AddedPatientIsListedWithItsDisease()
         {
             Assert.Contains("patient was added", added);
+            doctor.Post("Doctor/Addpatient", "name", patient, "age", "", "weight", "");
             Assert.DoesNotContain("patient was added", doctor.Post("Doctor/Addpatient", "gender", "m", "age", "1", "weight", "2"));
             string list = doctor.Get("Doctor/Admineditpatient");
             Assert.Contains("<td>" + patient + "</td><td>f</td><td>7</td><td>20</td><td>Flu</td><td>Rest</td>", list);

@@ -38,7 +38,7 @@ namespace Admin_Template.Controllers
             p.type = 2;
             p.Uname = uname;
             p.Phone = phone;
-            if(Request["age"]!=null)
+            if(Request["age"]?.Length > 0)
             {
                 p.Age = int.Parse(Request["age"]);
             }
@@ -64,7 +64,7 @@ namespace Admin_Template.Controllers
             Login x1 = cx.Logins.FirstOrDefault(x => x.Id == doc_id);
             x1.Name = Request["name"];
             x1.Phone = Request["phone"];
-            if (Request["age"] != null)
+            if (Request["age"]?.Length > 0)
             {
                 x1.Age = int.Parse(Request["age"]);
             }
@@ -106,7 +106,7 @@ namespace Admin_Template.Controllers
             p.type = 1;
             p.Uname = uname;
             p.Phone = phone;
-            if (Request["age"] != null)
+            if (Request["age"]?.Length > 0)
             {
                 p.Age = int.Parse(Request["age"]);
             }
@@ -122,7 +122,7 @@ namespace Admin_Template.Controllers
             Login x1 = cx.Logins.FirstOrDefault(x => x.Id == p.Id);
             x1.Name = Request["name"];
             x1.Phone = Request["phone"];
-            if(Request["age"]!=null)
+            if(Request["age"]?.Length > 0)
             {
                 x1.Age = int.Parse(Request["age"]);
             }
@@ -172,7 +172,7 @@ namespace Admin_Template.Controllers
             var check = cx.Logins.FirstOrDefault(x => x.Id ==id);
             check.Name = name;
             check.Password = pwd;
-            if(Request["age"]!=null)
+            if(Request["age"]?.Length > 0)
             {
                 check.Age = int.Parse(Request["age"]);
             }

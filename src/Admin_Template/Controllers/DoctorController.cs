@@ -48,13 +48,13 @@ namespace Admin_Template.Controllers
             var qu = cx.Diseases.FirstOrDefault(x => x.PId == pid);
             qr.PatientName = Request["name"];
             qr.Gender = Request["gender"];
-            if (Request["age"] != null)
+            if (Request["age"]?.Length > 0)
             {
                 qr.Age = int.Parse(Request["age"]);
             }
             qu.DiseaseName = Request["un"];
             qu.Prescription = Request["pa"];
-            if (Request["wei"] != null)
+            if (Request["wei"]?.Length > 0)
             {
                 qr.Weight = int.Parse(Request["wei"]);
             }
@@ -96,12 +96,12 @@ namespace Admin_Template.Controllers
             {
                 string gender = Request["gender"];
                 int age = 0;
-                if (Request["age"] != null)
+                if (Request["age"]?.Length > 0)
                 {
                     age = int.Parse(Request["age"]);
                 }
                 int weight = 0;
-                if (Request["weight"] != null)
+                if (Request["weight"]?.Length > 0)
                 {
                     weight = int.Parse(Request["weight"]);
                 }
@@ -208,7 +208,7 @@ namespace Admin_Template.Controllers
             var d = cx.Logins.FirstOrDefault(x => x.Id == id);
             d.Name = name;
             d.Password = pass;
-            if (Request["age"] != null)
+            if (Request["age"]?.Length > 0)
             {
                 d.Age = int.Parse(Request["age"]);
             }
