@@ -38,6 +38,7 @@ namespace Admin_Template.Tests
         public void EditSavesOwnPatientOnly()
         {
             Assert.Contains("name=\"patinet_id\" value=\"" + id + "\"", doctor.Get("Doctor/updatepatients/" + id));
+            Assert.DoesNotContain(patient, other.Get("Doctor/updatepatients/" + id));
             string[] edit = { "patinet_id", id, "name", patient, "gender", "m", "age", "8", "un", "Cold", "pa", "Tea", "wei", "21" };
             other.Post("Doctor/update_patient", edit);
             Assert.Contains("<td>f</td><td>7</td><td>20</td><td>Flu</td>", doctor.Get("Doctor/Admineditpatient"));

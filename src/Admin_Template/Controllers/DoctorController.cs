@@ -63,9 +63,10 @@ namespace Admin_Template.Controllers
         }
         public ActionResult updatepatients(int id)
         {
+            int uid = Session["user_id"] as int? ?? -1;
             var query = (from p in cx.Patients
                          join d in cx.Diseases on p.PId equals d.PId
-                         where p.PId == id
+                         where p.PId == id && p.Id == uid
                          select new { p.PId, p.PatientName, p.Id, p.Weight, p.Age, d.DiseaseName, d.Prescription, p.Gender }).ToList();
             List < PatientDis > res = new List<PatientDis>();
             for(int i=0;i<query.Count;i++)
