@@ -49,9 +49,7 @@ namespace Admin_Template.Controllers
 
         public ActionResult Admineditdoctor()
         {
-            var name = cx.Logins;
-
-            return View(name.ToList());
+            return View(cx.Logins.ToList());
         }
         public ActionResult Updatedoctor(int id)
         {
@@ -85,9 +83,7 @@ namespace Admin_Template.Controllers
         }
         public ActionResult Adminesearchdoctor()
         {
-            var name = cx.Logins;
-
-            return View(name.ToList());
+            return View(cx.Logins.ToList());
         }
 
         public ActionResult Addadmin()
@@ -147,18 +143,12 @@ namespace Admin_Template.Controllers
 
         public ActionResult Login()
         {
-            var data=cx.Logins;
-      
-            
-            return View(data.ToList());
+            return View(cx.Logins.ToList());
         }
 
         public ActionResult adminprofile()
         {
-       
-            var current = cx.Logins;
-
-            return View(current.ToList());
+            return View(cx.Logins.ToList());
         }
         public ActionResult profileapproval(Login p)
         {
@@ -166,8 +156,7 @@ namespace Admin_Template.Controllers
             string name = Request["name"];
             string pwd = Request["pass"];
             string phone = Request["phone"];
-            int id=-1;
-            id= (int)Session["user_id"];
+            int id = (int)Session["user_id"];
            
             var check = cx.Logins.FirstOrDefault(x => x.Id ==id);
             check.Name = name;

@@ -113,16 +113,13 @@ namespace Admin_Template.Controllers
                 pt.Weight = weight;
                 pt.Gender = gender;
                 pt.PatientName = pn;
-                int uid = -1;
-                uid = (int)Session["user_id"];
-                pt.Id = uid;
+                pt.Id = (int)Session["user_id"];
                 cx.Patients.InsertOnSubmit(pt);
                 cx.SubmitChanges();
-                int pid = pt.PId;
                 Disease dd = new Disease();
                 dd.DiseaseName = dname;
                 dd.Prescription = pre;
-                dd.PId = pid;
+                dd.PId = pt.PId;
                 cx.Diseases.InsertOnSubmit(dd);
                 cx.SubmitChanges();
             }
@@ -204,8 +201,7 @@ namespace Admin_Template.Controllers
             string name = Request["name"];
             string pass = Request["pass"];
             string phone = Request["phone"];
-            int id = -1;
-            id = (int)Session["user_id"];
+            int id = (int)Session["user_id"];
             var d = cx.Logins.FirstOrDefault(x => x.Id == id);
             d.Name = name;
             d.Password = pass;
