@@ -53,8 +53,8 @@ namespace Admin_Template.Controllers
         }
         public ActionResult Updatedoctor(int id)
         {
-            Login A = cx.Logins.First(x => x.Id == id);
-            return View(A);
+            Login doctor = cx.Logins.First(x => x.Id == id);
+            return View(doctor);
         }
         public ActionResult Updateconfirm(Login p)
         {
@@ -76,8 +76,8 @@ namespace Admin_Template.Controllers
         }
         public ActionResult Deletedoctor(int id)
         {
-            Login A = cx.Logins.First(x => x.Id == id);
-            cx.Logins.DeleteOnSubmit(A);
+            Login doctor = cx.Logins.First(x => x.Id == id);
+            cx.Logins.DeleteOnSubmit(doctor);
             cx.SubmitChanges();
             return RedirectToAction("Admineditdoctor");
         }

@@ -25,14 +25,14 @@ namespace Admin_Template.Controllers
         {
             int pid = int.Parse(Request["pid"]);
             int uid = Session["user_id"] as int? ?? -1;
-            var del = cx.Patients.FirstOrDefault(x => x.PId == pid && x.Id == uid);
-            if (del == null)
+            var patient = cx.Patients.FirstOrDefault(x => x.PId == pid && x.Id == uid);
+            if (patient == null)
             {
                 return RedirectToAction("Admineditpatient");
             }
-            var delmech = cx.Diseases.FirstOrDefault(x => x.PId == pid);
-            cx.Patients.DeleteOnSubmit(del);
-            cx.Diseases.DeleteOnSubmit(delmech);
+            var disease = cx.Diseases.FirstOrDefault(x => x.PId == pid);
+            cx.Patients.DeleteOnSubmit(patient);
+            cx.Diseases.DeleteOnSubmit(disease);
             cx.SubmitChanges();
             return RedirectToAction("Admineditpatient");
         }
